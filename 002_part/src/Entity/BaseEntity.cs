@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+using GalaSoft.MvvmLight;
+
+namespace WMS.Core.Entity
+{
+    public class BaseEntity : ViewModelBase
+    {
+        [Key]
+        public int Id { get; set; }
+    }
+}

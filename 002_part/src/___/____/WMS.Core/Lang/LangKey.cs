@@ -1,0 +1,10 @@
+namespace WMS.Core.Lang
+{
+    public class LangKey
+    {
+        public string key { get; set; }
+    }
+
+
+
+}

@@ -1,0 +1,6 @@
+namespace WMS.Core.Lang;
+
+public class OneKeyLang
+{
+    public string KeyWord { get; set; }
+}

@@ -1,0 +1,18 @@
+using WMS.Core.Attributes;
+using WMS.Core.Query;
+using WMS.Core.Entity;
+using WMS.Core.RequestForm;
+
+namespace WMS.Core.Request
+{
+    public class GetLangsRequest : BaseRequest
+    {
+        public override string route
+        {
+            get
+            {
+                return $"{ServerAddress}api/Account/GetLangs";
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using WMS.Core.Attributes;
+using WMS.Core.Entity;
+using WMS.Core.Query;
+using WMS.Core.RequestForm;
+
+namespace WMS.Core.Request
+{
+    public class GetOutDepotFhScanLog : BaseRequest
+    {
+        public override string route
+        {
+            get
+            {
+                return $"{ServerAddress}api/SellCatOutDepot/GetOutDepotFhScanLog";
+            }
+        }
+        public int Id { get; set; }
+    }
+}

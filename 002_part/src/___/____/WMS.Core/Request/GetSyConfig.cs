@@ -1,0 +1,20 @@
+using WMS.Core.Attributes;
+using WMS.Core.Entity;
+using WMS.Core.Query;
+using WMS.Core.RequestForm;
+using WMS.Dto;
+
+namespace WMS.Core.Request
+{
+    public class GetSyConfig: BaseRequest
+    {
+        public override string route
+        {
+            get
+            {
+                return $"{ServerAddress}api/Account/GetSyConfig";
+            }
+        }
+        public string CfCode { get; set; }
+    }
+}
