@@ -4,7 +4,7 @@ namespace WMS.Core.Entity
     /// <summary>
     /// 下拉款选项
     /// </summary>
-    public class ComboxItem
+    public class ComBoxItem
     {
         public int ID { get; set; }
 

@@ -8,7 +8,7 @@ namespace WMS.Core.Entity {
 
         public SallCatOutDepotFhJhItem fhItem { get; set; }
 
-        public OrderInfo empInfo { get; set; }
+        public EmpOrderInfo empInfo { get; set; }
 
         public SallCatOutDepotFHProOrderItem selectItem { get; set; }
 

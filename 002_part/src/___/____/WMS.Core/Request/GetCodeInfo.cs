@@ -2,7 +2,6 @@ using System;
 using WMS.Core.Attributes;
 using WMS.Core.Entity;
 using WMS.Core.Query;
-using WMS.Core.RequestForm;
 using WMS.Dto;
 
 namespace WMS.Core.Request

@@ -1,7 +1,6 @@
 using WMS.Core.Attributes;
 using WMS.Core.Query;
 using WMS.Core.Entity;
-using WMS.Core.RequestForm;
 
 namespace WMS.Core.Request
 {

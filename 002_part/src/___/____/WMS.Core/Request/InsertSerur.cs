@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using WMS.Core.Attributes;
 using WMS.Core.Query;
 using WMS.Core.Entity;
-using WMS.Core.RequestForm;
 
 namespace WMS.Core.Request
 {

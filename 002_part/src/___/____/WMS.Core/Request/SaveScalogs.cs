@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using WMS.Core.Attributes;
 using WMS.Core.Entity;
 using WMS.Core.Query;
-using WMS.Core.RequestForm;
 using WMS.Dto;
 
 namespace WMS.Core.Request

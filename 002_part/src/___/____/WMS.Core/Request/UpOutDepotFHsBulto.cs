@@ -1,7 +1,6 @@
 using WMS.Core.Attributes;
 using WMS.Core.Entity;
 using WMS.Core.Query;
-using WMS.Core.RequestForm;
 using WMS.Dto;
 
 namespace WMS.Core.Request

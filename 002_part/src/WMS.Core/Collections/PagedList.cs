@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace WMS.Core.Collections
+{
+    /// <summary>
+    /// 分页列表
+    /// </summary>
+    public class PagedList<T> : List<T>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WMS.Core.Entity
+{
+    /// <summary>
+    /// Ebp复核日志
+    /// </summary>
+    public class EbbFhsLog
+    {
+    }
+}

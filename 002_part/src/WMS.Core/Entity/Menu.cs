@@ -1,0 +1,9 @@
+namespace WMS.Core.Entity
+{
+    /// <summary>
+    /// 菜单
+    /// </summary>
+    public class Menu
+    {
+    }
+}

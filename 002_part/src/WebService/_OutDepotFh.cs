@@ -1,0 +1,14 @@
+namespace WMS.Core.Entity
+{
+    public class OutDepotFh
+    {
+    }
+
+    public class OutDepotFhs
+    {
+    }
+
+    public class OutDepotFhSave
+    {
+    }
+}
