@@ -7,7 +7,6 @@ using WMS.Core.Entity;
 using WMS.Core.Interfaces;
 using WMS.Core.Request;
 using WMS.Core.Response;
-using WMS.Core.Validator;
 using WMS.Dto;
 using WMS.Core.Query;
 using WMS.Core.Collections;

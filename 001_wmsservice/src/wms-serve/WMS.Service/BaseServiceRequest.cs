@@ -18,7 +18,7 @@ namespace WMS.Service
 
         public static int ReaquesCount = 0;
 
-        public async Task<T> GetRequest(BaseRequest request, Method method)
+        public async Task<T> GetRequest(BaseRequest request, Method method = Method.GET)
         {
             string pms = request.GetPropertiesObject();
             string url = request.route;
@@ -66,7 +66,7 @@ namespace WMS.Service
                 var baseResponse = new BaseResponse<T>();
                 baseResponse.success = false;
                 var helper = new pingHelper(true);
-                var relust = helper.pingTime("203.0.113.10");
+                var relust = helper.pingTime(CacheInfo.pingAddress);
 
                 if (relust == 99999)
                 {

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace WMS.Core.Response
 {
     /// <summary>
@@ -22,8 +24,9 @@ namespace WMS.Core.Response
     public class BaseResponse<T> : BaseResponse
     {
         /// <summary>
-        /// 返回数据
+        /// 返回数据（为空时不写出，以便无数据的结果能读作任何类型的结果）
         /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public T data { get; set; }
     }
 }

@@ -1,0 +1,15 @@
+namespace WMS.Core.Request
+{
+    public class GetTemplateRequest : BaseRequest
+    {
+        public override string route
+        {
+            get
+            {
+                return $"{ServerAddress}api/Print/GetTemplate";
+            }
+        }
+
+        public int templateId { get; set; }
+    }
+}
