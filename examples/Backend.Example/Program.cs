@@ -1,5 +1,5 @@
 // 示例：启动远程接口的替身（stubs/WmsApi），把 CacheInfo 指向 127.0.0.1，经 WMSService 调用几个接口，
-// 打印得到的结果和替身收到的请求。
+// 打印得到的结果和替身收到的请求；再用先进先出策略排列几个库位。
 using System;
 using System.Linq;
 using System.Text;
@@ -7,6 +7,8 @@ using WMS.Common.Contract;
 using WMS.Core.Common;
 using WMS.Service;
 using WmsApi;
+using wms.dto.response.hj;
+using wms.service.Service;
 
 using var api = new WmsApiStub();
 api.Answer("/api/Account/GetServer", "{\"success\":true,\"data\":{\"ServerUrl\":\"" + api.Address + "\",\"OasAddress\":\"" + api.Address + "\"}}");
@@ -48,3 +50,9 @@ foreach (var request in api.Requests)
 {
     Console.WriteLine($"  {request.Method} {request.Path}{request.Query} body={request.Body} cookies={string.Join(";", request.Cookies.Select(c => c.Key + "=" + c.Value).Take(3))}...");
 }
+
+var locations = new[] { (1L, "2026-03-01"), (2L, "2026-01-15"), (3L, "2026-02-10") }
+    .Select(l => new LocationForStrategyInfo { Id = l.Item1, StockList = new() { new LocationForStrategyInfoStock { ProductionTime = DateTime.Parse(l.Item2) } } })
+    .ToList();
+var fifo = WorkStrategyFactory.CreateStrategyService(new BaseStrategyDto { Code = "FIFO" }, false);
+Console.WriteLine("FIFO by production time: " + string.Join(", ", fifo.Filter(locations).Select(l => $"location {l.Id} ({l.StockList[0].ProductionTime:yyyy-MM-dd})")));

@@ -32,7 +32,7 @@ namespace wms.service.Service
             }
             else
             {
-                listLocation.Sort(new StrategyService.LocationForStrategyInfoComparer("ProductTime"));
+                listLocation.Sort(new StrategyService.LocationForStrategyInfoComparer("ProductionTime"));
             }
             return listLocation.ToList();
         }
