@@ -31,8 +31,8 @@ namespace Backend.Tests
         [Fact]
         public async Task PlainTextAnswerBecomesAFailedResultCarryingTheText()
         {
-            Api.Answer("/api/Account/GetServer", "Server busy");
-            Api.Answer("/api/SellCatOutDepot/GetMaxBultos", "Bill locked");
+            Answer("api/Account/GetServer", "Server busy");
+            Answer("api/SellCatOutDepot/GetMaxBultos", "Bill locked");
 
             var server = await Service.GetServer("5");
             var bultos = await Service.GetMaxBultos(88, 1);
@@ -47,8 +47,8 @@ namespace Backend.Tests
         [Fact]
         public async Task AnswerHoldingSystemExceptionThrowsIt()
         {
-            Api.Answer("/api/Account/GetServer", "System.Exception: Timeout expired");
-            Api.Answer("/WebService/OASForCsSystem.svc/GetStandardLabelFile", "System.Exception: no label");
+            Answer("api/Account/GetServer", "System.Exception: Timeout expired");
+            Answer("WebService/OASForCsSystem.svc/GetStandardLabelFile", "System.Exception: no label");
 
             var wms = await Assert.ThrowsAsync<Exception>(() => Service.GetServer("5"));
             var oas = await Assert.ThrowsAsync<Exception>(() => Service.GetStandardLabelFile(1, 88, "XS1", "Sample", "GLS", "c1"));
@@ -73,7 +73,7 @@ namespace Backend.Tests
         [Fact]
         public void PostsTheEnvelopeAndUnwrapsTheData()
         {
-            Api.Answer("/wcs/task", "{\"status\":200,\"msg\":\"ok\",\"data\":{\"Bill_Code\":\"XS1\",\"IsCancel\":1}}");
+            Answer("wcs/task", "{\"status\":200,\"msg\":\"ok\",\"data\":{\"Bill_Code\":\"XS1\",\"IsCancel\":1}}");
             var request = new WebServiceRequest(Api.Address, "WMS");
 
             var result = request.Request<GOutDepot>(Api.Address + "wcs/task", new { code = "XS1", at = new DateTime(2026, 5, 10, 8, 30, 0), note = (string)null });
@@ -91,13 +91,13 @@ namespace Backend.Tests
             var request = new WebServiceRequest(Api.Address, "WMS");
             var uri = Api.Address + "wcs/task";
 
-            Api.Answer("/wcs/task", "{\"status\":500,\"msg\":\"busy\"}");
+            Answer("wcs/task", "{\"status\":500,\"msg\":\"busy\"}");
             Assert.Equal("busy", Assert.Throws<ApplicationException>(() => request.Request<GOutDepot>(uri, 1)).Message);
 
-            Api.Answer("/wcs/task", "down");
+            Answer("wcs/task", "down");
             Assert.Null(request.Request<GOutDepot>(uri));
 
-            Api.Answer("/wcs/task", "");
+            Answer("wcs/task", "");
             Assert.Null(request.Request<GOutDepot>(uri));
         }
     }

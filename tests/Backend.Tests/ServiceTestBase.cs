@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using WMS.Common.Contract;
 using WMS.Core.Common;
@@ -32,7 +33,7 @@ namespace Backend.Tests
         /// <summary>
         /// 替身对该路径的答复
         /// </summary>
-        protected void Answer(string route, string json) => Api.Answer("/" + route, json);
+        protected void Answer(string route, string content, Encoding encoding = null) => Api.Answer("/" + route, content, encoding);
 
         /// <summary>
         /// 调用一次接口，检查替身收到的唯一请求（方法、路径和查询串，以及给出时的正文）

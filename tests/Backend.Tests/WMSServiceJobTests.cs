@@ -182,7 +182,7 @@ namespace Backend.Tests
             Answer(S + "GetSerurLables3", "{\"success\":true,\"data\":[{\"Sub_Id\":1,\"Pesos\":2.5},{\"Sub_Id\":2,\"Pesos\":1.5}]}");
             Answer(O + "GetBRTTPS", "{\"ResponseCode\":0,\"Tps_Id\":31}");
             Answer(O + "OperateSeurLabel", "{\"ResponseCode\":0,\"Labels\":\"ZPL\"}");
-            Api.Answer("/" + O + "GetStandardLabelFile", "{\"ResponseCode\":0,\"ResponseResult\":\"面单\"}", CodePages.Gbk);
+            Answer(O + "GetStandardLabelFile", "{\"ResponseCode\":0,\"ResponseResult\":\"面单\"}", CodePages.Gbk);
             Answer(O + "GenerateInvoicePDF", "{\"code\":0}");
             Answer(O + "NewGenerateInvoicePDF", "{\"code\":0,\"msg\":\"F1.pdf\"}");
 
