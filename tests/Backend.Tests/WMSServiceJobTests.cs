@@ -179,6 +179,7 @@ namespace Backend.Tests
         public async Task LabelsAndCarriers()
         {
             Answer(S + "FhSendDate", "{\"success\":true,\"data\":{\"Tps_NumNo\":\"T-0510\"}}");
+            Answer(S + "GetClintSeurLabelInfo", "{\"success\":true,\"data\":{\"Tps_Id\":31,\"Tps_Email\":\"envios@seur.es\"}}");
             Answer(S + "GetSerurLables3", "{\"success\":true,\"data\":[{\"Sub_Id\":1,\"Pesos\":2.5},{\"Sub_Id\":2,\"Pesos\":1.5}]}");
             Answer(O + "GetBRTTPS", "{\"ResponseCode\":0,\"Tps_Id\":31}");
             Answer(O + "OperateSeurLabel", "{\"ResponseCode\":0,\"Labels\":\"ZPL\"}");
@@ -194,7 +195,7 @@ namespace Backend.Tests
             await Call("POST " + S + "UpdateTpsId?serId=1&billId=88&billCode=XS1", () => Service.UpdateTpsId(1, 88, "XS1"));
             await Call("POST " + S + "InsertSerur", () => Service.InsertSerur(new List<SeurLabelInfo> { new SeurLabelInfo { Bultos2 = 2 } }), null);
             Assert.Equal(2, (int)Newtonsoft.Json.Linq.JArray.Parse(Api.Requests.Last().Body)[0]["Bultos2"]);
-            await Call("GET " + S + "GetClintSeurLabelInfo?CorpId=30&PostSource=1", () => Service.GetClintSeurLabelInfo(30, 1));
+            Assert.Equal("envios@seur.es", (await Call("GET " + S + "GetClintSeurLabelInfo?CorpId=30&PostSource=1", () => Service.GetClintSeurLabelInfo(30, 1))).data.Tps_Email);
             var labels = await Call("GET " + S + "GetSerurLables3?SerId=1&BillId=88&BillCode=XS1", () => Service.GetSerurLables3(1, 88, "XS1"));
             Assert.Equal(4m, labels.data.Sum(l => l.Pesos));
             var seur = new SeurLabels3 { Sub_Id = 1, Bill_Code = "XS1" };

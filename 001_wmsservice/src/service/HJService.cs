@@ -57,9 +57,11 @@ namespace wms.service.Service
 
             try
             {
+                _db.BeginTran();
                 var result = _billInvnowrepository.UpdateSetColumnsTrue(p => new BillInvnow { InvStateCode = status, EditTime = System.DateTime.Now }, p => p.ContGrpBarCode == stock.ContGrpBarCode);
                 if (!result)
                 {
+                    _db.RollbackTran();
                     res.ResCode = ResponseStatusCodeEnum.未调整数据.GetHashCode();
                     res.ResMsg = ResponseStatusCodeEnum.未调整数据.GetDescription();
                     return res;
@@ -69,9 +71,11 @@ namespace wms.service.Service
                 stock1.AddTime = System.DateTime.Now;
                 stock1.EditTime = System.DateTime.Now;
                 _billInvflow.Insert(_mapper.Map<BillInvflow>(stock1));
+                _db.CommitTran();
             }
             catch (System.Exception ex)
             {
+                _db.RollbackTran();
                 res.ResCode = ResponseStatusCodeEnum.未调整数据.GetHashCode();
                 res.ResMsg = ResponseStatusCodeEnum.未调整数据.GetDescription() + ex.Message;
                 return res;

@@ -232,7 +232,6 @@ namespace wms.service.Service
                     };
                     _ptwcsTaskdtl.InsertableSplitTable(param);
 
-                    _db.CommitTran();
                     _baseWareLocationrepository.UpdateSetColumnsTrue(p => new ptBaseWareLocation
                     {
                         StateNum = LocationState.预约出库.GetHashCode(),
@@ -253,6 +252,7 @@ namespace wms.service.Service
                     entity.InvStateCode = InvState.待完成.ToString();
                     entity.EditTime = DateTime.Now;
                     _ptBillInvFlow.Insert(entity);
+                    _db.CommitTran();
                 }
             }
             catch (Exception ex)

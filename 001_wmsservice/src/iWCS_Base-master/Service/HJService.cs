@@ -91,7 +91,7 @@ namespace wms.service.Service
                             ContGrpBarCode = stock.ContGrpBarCode, 
                             ContGrpId = stock.ContGrpId, 
                             EditTime = DateTime.Now }
-                            , p => p.Code.Contains(task.AddrTo));
+                            , p => p.Code == task.AddrTo);
                         List<BillInvnow> billinvnowlist = _billInvnowrepository.GetList(p => p.ContGrpBarCode == task.BarCode && p.InvStateCode == InvState.Confirm.ToString());
                         foreach (BillInvnow item in billinvnowlist)
                         {
@@ -167,7 +167,7 @@ namespace wms.service.Service
                     _db.BeginTran();
                     _billInvnowrepository.Delete(p => stocklist.Select(e => e.Id).ToList().Contains(p.Id));
                     _billInvinitrepository.Delete(p => p.ContGrpBarCode == task.BarCode);
-                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.NoQty.GetHashCode(),ContGrpBarCode="",ContGrpId=0, EditTime = DateTime.Now }, p => p.StateNum == LocationState.Outbound.GetHashCode() && p.ContGrpId==flowlist.First().ContGrpId && p.Code.Contains(task.AddrFrom));
+                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.NoQty.GetHashCode(),ContGrpBarCode="",ContGrpId=0, EditTime = DateTime.Now }, p => p.StateNum == LocationState.Outbound.GetHashCode() && p.ContGrpId==flowlist.First().ContGrpId && p.Code == task.AddrFrom);
                     _billInvflow.InsertRange(flowlist);
 
                     _db.CommitTran();
@@ -191,8 +191,8 @@ namespace wms.service.Service
                 try
                 {
                     _db.BeginTran();
-                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.NoQty.GetHashCode(), ContGrpBarCode = "", ContGrpId = 0, EditTime = DateTime.Now }, p => p.Code.Contains(fromcellno));
-                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.Full.GetHashCode(), ContGrpBarCode = grcontcode, ContGrpId = grcontid, EditTime = DateTime.Now }, p => p.Code.Contains(tocellno));
+                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.NoQty.GetHashCode(), ContGrpBarCode = "", ContGrpId = 0, EditTime = DateTime.Now }, p => p.Code == fromcellno);
+                    _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = LocationState.Full.GetHashCode(), ContGrpBarCode = grcontcode, ContGrpId = grcontid, EditTime = DateTime.Now }, p => p.Code == tocellno);
                     int row = int.Parse(tocellno.Split('-')[0]);
                     int col = int.Parse(tocellno.Split('-')[1]);
                     int layer = int.Parse(tocellno.Split('-')[2]);
@@ -248,7 +248,7 @@ namespace wms.service.Service
                             ContGrpId = stock.ContGrpId,
                             EditTime = DateTime.Now
                         }
-                            , p => p.Code.Contains(task.AddrTo));
+                            , p => p.Code == task.AddrTo);
                         List<BillInvnow> billinvnowlist = _billInvnowrepository.GetList(p => p.ContGrpBarCode == task.BarCode && p.InvStateCode == InvState.Confirm.ToString());
                         foreach (BillInvnow item in billinvnowlist)
                         {

@@ -52,7 +52,7 @@ namespace wms.service.Service
                 });
             if (res != null && res.ToList().Where(p => p.MatId == reqEntity.MaterialId).Any())
             {
-                var data = res.ToList().OrderBy(p => p.Layer).ThenBy(p => p.Col).ThenBy(p => p.Row).First();
+                var data = res.ToList().Where(p => p.MatId == reqEntity.MaterialId).OrderBy(p => p.Layer).ThenBy(p => p.Col).ThenBy(p => p.Row).First();
                 sRes.ResData.TunnelNum = data.Tunnel.ToString();
                 sRes.ResData.CellNo = data.Code;
                 sRes.ResData.Row = data.Row;

@@ -28,11 +28,11 @@ namespace WMS.Service
             }
             if (url.IndexOf("10.0.0.201:814/WebService/OASForCsSystem.svc/GetBRTTPS") > 0)
             {
-                url = "http://oas.example/WebService/OASForCsSystem.svc/GetBRTTPS?post=26015&packType=1&countryCode=IT&isEbp=0&cif=10502740961&Customer=1&Corp_Id=309465&Tps_Label=BRT&Accnt_Name=Sample_Cn";
+                url = "http://oas.example/WebService/OASForCsSystem.svc/GetBRTTPS" + request.getParameter;
             }
             if (url.IndexOf("10.0.0.201:814/WebService/OASForCsSystem.svc/OperateSeurLabel") > 0)
             {
-                url = "http://oas.example/WebService/OASForCsSystem.svc/OperateSeurLabel?Srv_Id=1&Bill_Id=304656&Bill_Code=GXSD202104260076&Accnt_Name=Sample_Spain&Operate=print";
+                url = "http://oas.example/WebService/OASForCsSystem.svc/OperateSeurLabel" + request.getParameter;
             }
             var resp = await restSharp.RequestBehavior(url, method, pms);
             if (!string.IsNullOrEmpty(resp))
@@ -97,11 +97,11 @@ namespace WMS.Service
             }
             if(url.IndexOf("10.0.0.201:814/WebService/OASForCsSystem.svc/GetBRTTPS")>0)
             {
-                url = "http://oas.example/WebService/OASForCsSystem.svc/GetBRTTPS?post=26015&packType=1&countryCode=IT&isEbp=0&cif=10502740961&Customer=1&Corp_Id=309465&Tps_Label=BRT&Accnt_Name=Sample_Cn";
+                url = "http://oas.example/WebService/OASForCsSystem.svc/GetBRTTPS" + request.getParameter;
             }
             if (url.IndexOf("10.0.0.201:814/WebService/OASForCsSystem.svc/OperateSeurLabel") > 0)
             {
-                url = "http://oas.example/WebService/OASForCsSystem.svc/OperateSeurLabel?Srv_Id=1&Bill_Id=304656&Bill_Code=GXSD202104260076&Accnt_Name=Sample_Spain&Operate=print";
+                url = "http://oas.example/WebService/OASForCsSystem.svc/OperateSeurLabel" + request.getParameter;
             }
             var resp = await GetWeb(url, "GBK");
             if (!string.IsNullOrEmpty(resp))

@@ -84,7 +84,7 @@ namespace wms.service.Service
             var sysConfigStr = RedisHelper.Get("sys_config" + code);
             if (!string.IsNullOrEmpty(sysConfigStr))
             {
-                return sysConfigStr;
+                return sysConfigStr.Split('|')[0];
             }
             else
             {

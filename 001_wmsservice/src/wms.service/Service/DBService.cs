@@ -82,6 +82,7 @@ namespace wms.service.Service
         {
             var tenant = SqlSugarHelper.Db.GetConnectionScopeWithAttr<sqlsugar.model.fj.BillPushinfo>();
             tenant.DbMaintenance.CreateDatabase();
+            tenant.CodeFirst.InitTables<sqlsugar.model.fj.BillPushinfo>();
             tenant.CodeFirst.InitTables<sqlsugar.model.fj.BaseContinfo>();
             tenant.CodeFirst.InitTables<sqlsugar.model.fj.BaseCustinfo>();
             tenant.CodeFirst.InitTables<sqlsugar.model.fj.BaseMatgrp>();

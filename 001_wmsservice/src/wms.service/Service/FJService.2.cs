@@ -269,6 +269,9 @@ namespace wms.service.Service
             if (!wareList.Any())
             {
                 _billSpoolTransrepository.UpdateModelColumns(p => new BillSpoolTrans() { ErrType = 1, ErrMsg = "没有配置机台信息", EditTime = DateTime.Now }, p => p.ConBarCode == spoolTrans.ConBarCode);
+                res.ResCode = wms.dto.ResponseStatusCodeEnum.因机械故障无法完成搬运任务.GetHashCode();
+                res.ResMsg = code + "没有配置机台信息";
+                return (wms.dto.response.SRes)res;
             }
             else if (wareList.Count() == 1)
             {
@@ -316,6 +319,7 @@ namespace wms.service.Service
                 inv.Size = 1;
                 inv.MatCode = spoolTrans.MatCode;
                 inv.AddTime = DateTime.Now;
+                _db.BeginTran();
                 _billInvinitrepository.InsertReturnEntity(inv);
             }
 
@@ -335,12 +339,14 @@ namespace wms.service.Service
             var r = CreateStockInWcsTask(reqdto);
             if (r.ResCode != 200)
             {
+                _db.RollbackTran();
                 res.ResCode = r.ResCode;
                 res.ResMsg = r.ResMsg;
                 return (wms.dto.response.SRes)res;
             }
             else
             { 
+                _db.CommitTran();
                 string key = "AllocationWarehouseSort:" + code;
                 var val = new MainlineDiversion { TaskId = r.ResData.ID, WarehouseCode = spoolTrans.WarehouseCode };
                 string strValue = JsonConvert.SerializeObject(val);

@@ -72,6 +72,7 @@ namespace wms.service.Service
                     var ok = true;
                     if (ok)
                     {
+                        var allCells = cells;
                         try
                         {
                             _db.BeginTran();
@@ -124,6 +125,7 @@ namespace wms.service.Service
                         catch (Exception ex)
                         {
                             _db.RollbackTran();
+                            cells = allCells;
                             res.ResCode = ResponseStatusCodeEnum.ContainerNotFound.GetHashCode();
                             _logger.LogInformation(ex.ToString());
                             res.ResMsg = ex.StackTrace;
@@ -143,10 +145,16 @@ namespace wms.service.Service
 
         public void CalculateOutBoundTasks()
         {
-            var locList = _basewarecellrepository.GetList(x => x.WarehouseCode.Contains("R") && x.StateNum == FjLocationState.满);
+            var locList = _basewarecellrepository.Context.Queryable<BaseWarecell, BillInvnow>((loc, inv) => new object[]
+            {
+                JoinType.Inner,loc.ContGrpBarCode==inv.HWBarCode
+            })
+                .Where((loc, inv) => loc.WarehouseCode.Contains("R") && loc.StateNum == FjLocationState.满)
+                .Select((loc, inv) => new CellInfo { Id = loc.Id, ContGrpBarCode = loc.ContGrpBarCode, WarehouseId = loc.WarehouseId, WarehouseCode = loc.WarehouseCode, Code = loc.Code, Col = loc.Col, Layer = loc.Layer, Depth = loc.Depth, MatCode = inv.MatCode }).ToList();
             var groupedByWarehouse = locList.GroupBy(x => x.WarehouseId);
             foreach (var wareCells in groupedByWarehouse)
             {
+                var outCells = new List<long>();
                 var docList = _billdocrepository.GetList(x => x.IsStop == 0 && wareCells.Key == x.WarehouseId);
                 foreach (var doc in docList)
                 {
@@ -156,7 +164,7 @@ namespace wms.service.Service
                     var matCodes = bomSetInfoList.Select(x => x.MatCode).ToList();
                     foreach (var matCode in matCodes)
                     {
-                        var count = wareCells.Count(x => matCode == x.ContGrpBarCode);
+                        var count = wareCells.Count(x => matCode == x.MatCode && !outCells.Contains(x.Id));
                         if (count == bomSetInfoList.Count(x => x.MatCode == matCode))
                         {
                             continue;
@@ -170,13 +178,14 @@ namespace wms.service.Service
                     if (valid)
                     {
                         short qty = 1;
+                        var docCells = new List<long>();
                         try
                         {
                             _db.BeginTran();
                             foreach (var matCode in matCodes)
                             {
                                 var cellCount = bomSetInfoList.Count(x => x.MatCode == matCode);
-                                foreach (var cell in wareCells.Where(x => x.ContGrpBarCode == matCode).OrderBy(x => x.Col).ThenBy(x => x.Layer).ThenBy(x => x.Depth).Take(cellCount))
+                                foreach (var cell in wareCells.Where(x => x.MatCode == matCode && !outCells.Contains(x.Id)).OrderBy(x => x.Col).ThenBy(x => x.Layer).ThenBy(x => x.Depth).Take(cellCount))
                                 {
                                     _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell { StateNum = FjLocationState.出库中 }, p => p.Id == cell.Id);
                                     var invNow = _billInvnowrepository.GetSingle(x => x.ContGrpBarCode == cell.ContGrpBarCode);
@@ -186,7 +195,7 @@ namespace wms.service.Service
                                     inputStockInfo.AddTime = DateTime.Now;
                                     inputStockInfo.Id = IdFactory.NewId();
                                     _billInvflow.Insert(inputStockInfo);
-                                    RingCreateStockOutWcsTask(new FJCreateStockOutWcsTaskRequest()
+                                    var resultTask = RingCreateStockOutWcsTask(new FJCreateStockOutWcsTaskRequest()
                                     {
                                         ContGrpBarCode = cell.ContGrpBarCode,
                                         CellNo = cell.Code,
@@ -196,10 +205,13 @@ namespace wms.service.Service
                                         WarehouseCode = cell.WarehouseCode,
                                         BusType = FJTaskBusType.码垛出库
                                     });
+                                    if (resultTask.ResCode != ResponseStatusCodeEnum.OK.GetHashCode()) throw new Exception(resultTask.ResMsg);
+                                    docCells.Add(cell.Id);
                                     qty++;
                                 }
                             }
                             _db.CommitTran();
+                            outCells.AddRange(docCells);
                         }
                         catch (Exception)
                         {

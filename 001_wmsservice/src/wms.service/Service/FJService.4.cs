@@ -176,7 +176,7 @@ namespace wms.service.Service
                             return res;
                     }
 
-                    var items = _billInvnowrepository.GetList(p => p.ContGrpBarCode == reqDto.PalletCode && p.InvStateCode == InvState.已入库.ToString());
+                    var items = _billInvnowrepository.GetList(p => p.ContGrpBarCode == reqDto.PalletCode && p.HWBarCode == code && p.InvStateCode == InvState.已入库.ToString());
 
                     foreach (var item in items)
                     {
@@ -403,6 +403,8 @@ namespace wms.service.Service
                 {
                     _db.RollbackTran();
                     _logger.LogInformation(ex.ToString());
+                    res.ResCode = ResponseStatusCodeEnum.InvalidObject_206.GetHashCode();
+                    res.ResMsg = ex.Message;
                 }
             }
             return res;

@@ -146,7 +146,7 @@ namespace wms.service.Service
                       locbarcode = a.loc.ContGrpBarCode,
                       locid = a.loc.Id,
                       locstate = a.loc.StateNum
-                  }).Where(p => reqDto.FJPalletType == ContainerType.Normal ? p.locstate == FjLocationState.Usable : true);   //6只找出最先进的正常托盘
+                  }).Where(p => reqDto.FJPalletType == ContainerType.Normal ? p.locstate == FjLocationState.Full : true);   //6只找出最先进的正常托盘
             if (rstock == null || !rstock.Any()) { response.ResCode = ResponseStatusCodeEnum.Empty_Norm_Pallet_Not_Found.GetHashCode(); response.ResMsg = reqDto.FJPalletType.GetDescription() + ResponseStatusCodeEnum.Empty_Norm_Pallet_Not_Found.GetDescription(); return response; }
 
             var orderbyRstock = rstock.OrderBy(p => p.producttime);
@@ -167,10 +167,11 @@ namespace wms.service.Service
                 _billInvflow.Insert(BillFlow);
   
                 //创建wcs任务
-                CreateStockOutWcsTask(new FJCreateStockOutWcsTaskRequest()
+                var taskRes = CreateStockOutWcsTask(new FJCreateStockOutWcsTaskRequest()
                 {
                     ContGrpBarCode = temploc.locbarcode,   CellNo = temploc.loccode, EquCode = reqDto.AddTo, Floor = 2, Qty = sotck.LengthQty, Tunnel = temploc.loctunnel.ToString(), WarehouseCode = temploc.locwarehouse, BusType = FJTaskBusType.Empty_Group_OutStorage
                 });
+                if (taskRes.ResData == null) throw new Exception(taskRes.ResMsg);
                 _db.CommitTran();
             }
             catch (Exception ex) { _db.RollbackTran(); Microsoft.Extensions.Logging.LoggerExtensions.LogInformation(_logger, ex.ToString()); response.ResCode = ResponseStatusCodeEnum.InvalidOperation.GetHashCode(); response.ResMsg = ResponseStatusCodeEnum.InvalidOperation.GetDescription(); }

@@ -216,6 +216,7 @@ namespace wms.service.Service
             var taskold = _mapper.Map<WCS_TaskOld>(wcsTask);
             try
             {
+                _db.BeginTran();
                 var wcsTask1 = _taskrepository.InsertReturnEntity(wcsTask);
                 taskold.Id = wcsTask1.ID;
                 _wcstaskoldrepository.InsertableSplitTable(taskold);
@@ -231,10 +232,12 @@ namespace wms.service.Service
                     Desc = reqDto.EquCode + "任务生成"
                 };
                 _taskdetailrepository.InsertableSplitTable(taskDetails);
+                _db.CommitTran();
                 res.ResData = wcsTask1;
             }
             catch (Exception e)
             {
+                _db.RollbackTran();
                 res.ResCode = ResponseStatusCodeEnum.InsystemThrodException.GetHashCode();
                 res.ResMsg = ResponseStatusCodeEnum.InsystemThrodException.GetDescription();
                 _logger.LogInformation("保存任务异常：" + e?.ToString());

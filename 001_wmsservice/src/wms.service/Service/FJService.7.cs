@@ -81,7 +81,7 @@ namespace wms.service.Service
                         break;
                 }
 
-                var billinvlist = _billInvnowrepository.GetList(p => (p.ContGrpBarCode == wcstask.BarCode || p.HWBarCode == wcstask.BarCode) && (p.InvStateCode == InvState.Normal.ToString() || p.InvStateCode == InvState.Lock.ToString()));
+                var billinvlist = _billInvnowrepository.GetList(p => (p.ContGrpBarCode == wcstask.BarCode || p.HWBarCode == wcstask.BarCode) && (p.InvStateCode == InvState.Normal.ToString() || p.InvStateCode == InvState.Lock.ToString() || p.InvStateCode == FJInvState.WaitReturn.ToString()));
 
                 if (billinvlist == null || !billinvlist.Any())
                 {

@@ -133,9 +133,10 @@ namespace wms.service.Service
                     ResCode = ResponseStatusCodeEnum.请求成功.GetHashCode(),
                     ResMsg = ResponseStatusCodeEnum.请求成功.GetDescription(),
                 };
+                var locked = false;
                 try
                 {
-                    if (RedisHelper.Exists(lockKey))
+                    if (!(locked = RedisHelper.Set(lockKey, lockKey, 60, CSRedis.RedisExistence.Nx)))
                         throw new Exception("调用冲突:" + lockKey);
                     RedisHelper.Expire(lockKey, 60);
                     act();
@@ -147,7 +148,8 @@ namespace wms.service.Service
                 }
                 finally
                 {
-                    RedisHelper.Del(lockKey);
+                    if (locked)
+                        RedisHelper.Del(lockKey);
                 }
                 return res;
             }

@@ -91,7 +91,7 @@ namespace wms.service.Service
         {
             var cacheValue = RedisHelper.Get("sys_config" + code);
             if (!string.IsNullOrEmpty(cacheValue))
-                return cacheValue;
+                return cacheValue.Split('|')[0];
 
             var model = _sysconfigrepository.GetSingle(p => p.Code == code);
             if (model == null)
@@ -196,7 +196,7 @@ namespace wms.service.Service
                 machinfo.WarehouseCode = "";
                 machinfo.WarehouseId = 0;
                 machinfo.WarehouseSort = 0;
-                machinfo.Direction = "";
+                machinfo.Direction = req.VehicleDirection;
                 machinfo.WareAreaId = 0;
                 machinfo.IsStop = 0;
                 machinfo.GrpCode = "";

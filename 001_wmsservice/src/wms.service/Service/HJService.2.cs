@@ -157,7 +157,12 @@ public partial class HJService : IHJService
                     response.ResMsg = endcell.ResMsg;
                     return response;
                 }
-                CreateMoveWcsTask(new CreateMoveWcsTaskRequest{ContGrpBarCode = dept1Loc.ContGrpBarCode, EndCellNo = endcell.ResData.CellNo, FromCellNo = dept1Loc.Code, Qty = stock.LengthQty, Tunnel = dept1Loc.Tunnel.ToString(), WarehouseCode = ware.Code, BusType = TaskBusType.WCS移库任务.GetDescription()});   
+                var moveTask = CreateMoveWcsTask(new CreateMoveWcsTaskRequest{ContGrpBarCode = dept1Loc.ContGrpBarCode, EndCellNo = endcell.ResData.CellNo, FromCellNo = dept1Loc.Code, Qty = stock.LengthQty, Tunnel = dept1Loc.Tunnel.ToString(), WarehouseCode = ware.Code, BusType = TaskBusType.WCS移库任务.GetDescription()});   
+                if (moveTask.ResData == null)
+                {
+                    response.ResCode = (int)WcsContractWcsMoveTaskEnum.不获取移库任务;
+                    response.ResMsg = moveTask.ResMsg;
+                }
                 return response;
             }
             //一深位是出库中

@@ -126,7 +126,6 @@ namespace wms.service.Service
                     _wcstaskoldrepository.InsertableSplitTable(wcsinfoold);
                     var taskdetail = new WCS_TaskDtl() { ID = Guid.NewGuid(), CurPoint = item, AddTime = DateTime.Now, AddWho = "wms", Enabled = true, ParentTaskCode = wcsinfo.ID, Desc = wcsinfo.OutType.ToString() };
                     _taskdetailrepository.InsertableSplitTable(taskdetail);
-                    _db.CommitTran();
                     _basewarecellrepository.UpdateSetColumnsTrue(p => new BaseWarecell() { StateNum = LocationState.出库.GetHashCode(), EditTime = DateTime.Now }, p => p.Code == item);
                     _billInvnowrepository.UpdateSetColumnsTrue(p => new BillInvnow() { InvStateCode = InvState.手动锁定.ToString(), EditTime = DateTime.Now }, p => p.ContGrpBarCode == stock.ContGrpBarCode);
 
@@ -136,6 +135,7 @@ namespace wms.service.Service
                     flow.EditTime = DateTime.Now;
                     //添加到流水表
                     _billInvflow.Insert(flow);
+                    _db.CommitTran();
                 }
                 return res.ToCamelCaseString();
             }

@@ -260,7 +260,7 @@ namespace wms.service.Service
                     EditTime = DateTime.Now,
                     AddWho = "wms",
                     EditWho = "WCS"
-                }).Where(p => p.ID == task.ID).SplitTable(tabs => tabs.Take(1)).ExecuteCommand();
+                }).UpdateColumns(p => new { p.Status, p.EditTime, p.AddWho, p.EditWho }).Where(p => p.ID == task.ID).SplitTable(tabs => tabs.Take(1)).ExecuteCommand();
             }
 
             return sRes;

@@ -212,7 +212,7 @@ namespace wms.service.Service
             var wcsTaskOld = _mapper.Map<WCS_TaskOld>(wcsTaskInfo);
             try
             {
-               
+                _db.BeginTran();
                 WCS_TaskInfo taskInfo = _taskrepository.InsertReturnEntity(wcsTaskInfo);
                 wcsTaskOld.ID = taskInfo.ID;
                 _wcstaskoldrepository.InsertableSplitTable(wcsTaskOld);
@@ -228,10 +228,12 @@ namespace wms.service.Service
                     Desc = reqDto.EquCode + "合金空轮备料"
                 };
                 _taskdetailrepository.InsertableSplitTable(wcsTaskDtl);
+                _db.CommitTran();
                 res.ResData = taskInfo;
             }
             catch (Exception ex)
             {
+                _db.RollbackTran();
                 res.ResCode = ResponseStatusCodeEnum.OperatorException.GetHashCode();
                 res.ResMsg = ResponseStatusCodeEnum.OperatorException.GetDescription();
                 _logger.LogInformation("保存任务异常：" + ex.ToString());
@@ -304,7 +306,19 @@ namespace wms.service.Service
             }
             else
             {
+                foreach (var stock in stockList)
+                {
+                    stock.ContGrpType = isEmptyCont ? ContGrpType.Empty.GetHashCode() : ContGrpType.Material.GetHashCode();
+                    stock.AddTime = DateTime.Now;
+                    stock.Id = IdFactory.NewId();
+                }
                 bool recevieResult = _billInvnowrepository.InsertRange(stockList);
+                if (!recevieResult)
+                {
+                    res.ResCode = ResponseStatusCodeEnum.OperatorException.GetHashCode();
+                    res.ResMsg = ResponseStatusCodeEnum.OperatorException.GetDescription();
+                    return res;
+                }
                 res.ResDataList = stockList;
             }
             return res;

@@ -77,7 +77,7 @@ namespace wms.service.Service
                             ContGrpBarCode = stock.ContGrpBarCode,
                             ContGrpId = stock.ContGrpId,
                             EditTime = DateTime.Now,
-                        }, p => p.Code.Contains(task.AddrTo));
+                        }, p => p.Code == task.AddrTo);
                         //添加入库明细
                         List<ptBillInvnow> invnowList = _ptbillInvnow.GetList(p => p.ContGrpBarCode == task.BarCode && p.InvStateCode == InvState.入库中.ToString());
                         foreach (ptBillInvnow invnow in invnowList)
@@ -158,7 +158,7 @@ namespace wms.service.Service
                             ContGrpBarCode="",
                             ContGrpId=0,
                             EditTime = DateTime.Now,
-                        }, p => p.StateNum == LocationState.出库任务中.GetHashCode()&&p.ContGrpId== flowlist.First().ContGrpId && p.Code.Contains(task.AddrFrom));
+                        }, p => p.StateNum == LocationState.出库任务中.GetHashCode()&&p.ContGrpId== flowlist.First().ContGrpId && p.Code == task.AddrFrom);
                         
                         //添加流水
                         _ptBillInvFlow.InsertRange(flowlist);
@@ -193,7 +193,7 @@ namespace wms.service.Service
                         ContGrpBarCode = "",
                         ContGrpId = 0,
                         EditTime = DateTime.Now,
-                    }, p => p.Code.Contains(formCellno));
+                    }, p => p.Code == formCellno);
                     //修改移入储位状态
                     _baseWareLocationrepository.UpdateModelColumns(p => new ptBaseWareLocation()
                     {
@@ -201,7 +201,7 @@ namespace wms.service.Service
                         ContGrpBarCode = contGridCode,
                         ContGrpId = Contgrpid,
                         EditTime = DateTime.Now,
-                    }, p => p.Code.Contains(toCellno));
+                    }, p => p.Code == toCellno);
 
                     //修改库存位置
                     int row = Int32.Parse(toCellno.Split('-')[0]);

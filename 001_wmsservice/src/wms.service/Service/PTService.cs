@@ -184,6 +184,8 @@ namespace wms.service.Service
             {
                 _db.RollbackTran();
                 _logger.LogInformation(ex.ToString());
+                res.ResCode = ResponseStatusCodeEnum.Fail.GetHashCode();
+                res.ResMsg = "货位更新" + ResponseStatusCodeEnum.Fail.GetDescription();
             }
             return res;
         }

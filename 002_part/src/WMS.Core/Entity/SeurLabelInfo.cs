@@ -28,7 +28,7 @@ namespace WMS.Core.Entity
         public string Tps_Corp_Name { get; set; }
         public string Tps_Contact { get; set; }
         public string Tps_Tell { get; set; }
-        public Decimal Tps_Email { get; set; }
+        public string Tps_Email { get; set; }
         public string Tps_Web { get; set; }
         public string Tps_Memof { get; set; }
         public string Cur_Date { get; set; }

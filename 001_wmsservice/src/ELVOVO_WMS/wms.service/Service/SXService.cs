@@ -67,7 +67,7 @@ namespace wms.service.Service
             string cached = RedisHelper.Get("sys_config" + code);
             if (!string.IsNullOrEmpty(cached))
             {
-                return cached;
+                return cached.Split('|')[0];
             }
             sxSysConfig config = _sysconfigrepository.GetSingle(p => p.Code == code);
             if (config == null)

@@ -321,13 +321,13 @@ namespace wms.service.Service
                     {
                         res = this._taskrepository.UpdateModelColumns(p => new WCS_TaskInfo()
                         {
-                            Status = TaskStatus.Execute,
+                            Status = (TaskStatus)taskstatus,
                             LastInteractionPoint = curpoint,
                             AddrNext = nextpoint
                         }, p => p.ID == wcstask.ID);
                         res = this._wcstaskoldrepository.UpdateModelColumns(p => new WCS_TaskOld()
                         {
-                            Status = TaskStatus.Execute,
+                            Status = (TaskStatus)taskstatus,
                             LastInteractionPoint = curpoint,
                             AddrNext = nextpoint
                         }, p => p.ID == wcstask.ID);

@@ -326,7 +326,7 @@ namespace wms.service.Service
                 }
                 else
                 {
-                    var caceh = _billBomsetinfoRepository.GetList(x => x.BomSetHdrId == ringPalletizingInfo.BomSetGrpId).Select(x => System.Convert.ToInt32(x.XYNo)).OrderByDescending(x => x).Select(x => x).First();
+                    var caceh = _billBomsetinfoRepository.GetList(x => x.BomSetHdrId == ringPalletizingInfo.BomSetGrpId).Select(x => System.Convert.ToInt32(x.XYNo)).Where(x => x < ringPalletizingInfo.LastXYNO).OrderByDescending(x => x).Select(x => x).First();
                     ringPalletizingInfo.LastXYNO = caceh;
                 }
 

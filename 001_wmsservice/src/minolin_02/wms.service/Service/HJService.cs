@@ -69,6 +69,14 @@ namespace wms.service.Service
                 }
             }
 
+            // 由RFID第4至6位取轮型的指令，RFID不足6位时不建任何记录
+            if ((reqDto.Floor == 2 && reqDto.BusType == 3 || string.IsNullOrEmpty(reqDto.SpoolType)) && (reqDto.RFID == null || reqDto.RFID.Length < 6))
+            {
+                res.ResCode = ResponseStatusCodeEnum.数据格式错误.GetHashCode();
+                res.ResMsg = "RFID" + reqDto.RFID + ResponseStatusCodeEnum.数据格式错误.GetDescription();
+                return res;
+            }
+
             if (reqDto.Floor == 2 && (reqDto.BusType == 1 || reqDto.BusType == 2))
             {
                 // 二楼实轮和空轮下线只能3巷道

@@ -93,7 +93,7 @@ namespace wms.service.Service
                                 PutLayer = layer,
                                 OneInTime = DateTime.Now,
                                 EditTime = DateTime.Now
-                            }, p => p.HWBarCode == task.BarCode && p.InvStateCode == InvState.待上架.ToString());
+                            }, p => (p.ContGrpBarCode == task.BarCode || p.HWBarCode == task.BarCode) && p.InvStateCode == InvState.待上架.ToString());
                             _basewarecellrepository.UpdateModelColumns(p=>new BaseWarecell()
                             {
                                 StateNum=FjLocationState.锁定,
@@ -102,7 +102,7 @@ namespace wms.service.Service
                                 EditTime = DateTime.Now
                             },p=>p.Code==task.AddrTo && p.WarehouseId==warehouse.Id);
                             //2-添加流水
-                            var model = _billInvnowrepository.GetList(p => p.ContGrpBarCode == task.BarCode && p.InvStateCode == InvState.正常.ToString());
+                            var model = _billInvnowrepository.GetList(p => (p.ContGrpBarCode == task.BarCode || p.HWBarCode == task.BarCode) && p.InvStateCode == InvState.正常.ToString());
                             foreach (var it in model)
                             {
                                 it.Id = IdFactory.NewId();
@@ -118,6 +118,7 @@ namespace wms.service.Service
                         {
                             _db.RollbackTran();
                             result.ResMsg = task.Id + "完成任务异常";
+                            result.ResCode = ResponseStatusCodeEnum.InsystemThrodException.GetHashCode();
                             _logger.LogInformation("完成任务异常"+e);
                         }
 
@@ -153,7 +154,7 @@ namespace wms.service.Service
                                 PutLayer = layer,
                                 OneInTime = DateTime.Now,
                                 EditTime = DateTime.Now
-                            },p=>p.ContGrpBarCode==task.BarCode && p.InvStateCode==InvState.待上架.ToString());
+                            },p=>(p.ContGrpBarCode==task.BarCode || p.HWBarCode == task.BarCode) && p.InvStateCode==InvState.待上架.ToString());
 
                             _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell()
                             {
@@ -161,9 +162,9 @@ namespace wms.service.Service
                                 ContGrpBarCode = stock.ContGrpBarCode,
                                 ContGrpId = stock.ContGrpId,
                                 EditTime = DateTime.Now
-                            }, p => p.Code.Contains(task.AddrTo) && p.WarehouseId == warehouse.Id);
+                            }, p => p.Code == task.AddrTo && p.WarehouseId == warehouse.Id);
                             //2-添加流水
-                            var model = _billInvnowrepository.GetList(p => p.ContGrpBarCode == task.BarCode && p.InvStateCode == InvState.正常.ToString());
+                            var model = _billInvnowrepository.GetList(p => (p.ContGrpBarCode == task.BarCode || p.HWBarCode == task.BarCode) && p.InvStateCode == InvState.正常.ToString());
                             foreach (var it in model)
                             {
                                 it.Id = IdFactory.NewId();
@@ -205,6 +206,7 @@ namespace wms.service.Service
                         {
                             _db.RollbackTran();
                             result.ResMsg = task.Id + "完成任务异常";
+                            result.ResCode = ResponseStatusCodeEnum.InsystemThrodException.GetHashCode();
                             _logger.LogInformation("完成任务异常"+e);
                         }
 
@@ -280,11 +282,14 @@ namespace wms.service.Service
                                     _db.CommitTran();
                                     break;
                                 case FjLocationType.专属货位平库:
+                                    _db.RollbackTran();
                                     break;
                                 case FjLocationType.平库:
+                                    _db.RollbackTran();
                                     result.ResMsg = task.Id + "没有平库";
                                     break;
                                 case FjLocationType.虚拟库:
+                                    _db.RollbackTran();
                                     result.ResMsg = task.Id + "没有虚拟库";
                                     break;
                                 default:
@@ -296,6 +301,7 @@ namespace wms.service.Service
                             _db.RollbackTran();
                             _logger.LogInformation(e.ToString());
                             result.ResMsg = task.Id + "完成任务异常";
+                            result.ResCode = ResponseStatusCodeEnum.InsystemThrodException.GetHashCode();
                         }
 
                         break;
@@ -316,14 +322,14 @@ namespace wms.service.Service
                                 ContGrpBarCode = "",
                                 ContGrpId = 0,
                                 EditTime = DateTime.Now
-                            }, p => p.Code.Contains(fromcellno) && p.WarehouseCode==task.WarehouseCode);
+                            }, p => p.Code == fromcellno && p.WarehouseCode==task.WarehouseCode);
                             _basewarecellrepository.UpdateModelColumns(p => new BaseWarecell()
                             {
                                 StateNum = FjLocationState.锁定,
                                 ContGrpBarCode = ContGrpBarCode,
                                 ContGrpId = ContGrpId,
                                 EditTime = DateTime.Now
-                            }, p => p.Code.Contains(tocellno));
+                            }, p => p.Code == tocellno && p.WarehouseCode==task.WarehouseCode);
 
 
                             int row = int.Parse(tocellno.Split('-')[0]);
@@ -348,6 +354,7 @@ namespace wms.service.Service
                         {
                             _db.RollbackTran();
                             result.ResMsg = task.Id + "完成任务异常";
+                            result.ResCode = ResponseStatusCodeEnum.InsystemThrodException.GetHashCode();
                             _logger.LogInformation("完成任务异常" + e);
                         }
 

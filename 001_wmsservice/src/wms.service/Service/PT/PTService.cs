@@ -45,6 +45,7 @@ public partial class PTService : IPTService
 
         try
         {
+            _db.BeginTran();
             if (request.BusType == 1)
             {
                 foreach (var item in request.RFIDBarCode)
@@ -55,6 +56,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
 
@@ -64,6 +66,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                     var model = new PtTaskRsponse
@@ -80,6 +83,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
                         sRes.ResMsg = ResponseStatusCodeEnum.ERROR_CODE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                 }
@@ -94,6 +98,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
 
@@ -104,6 +109,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                     var model = new PtTaskRsponse
@@ -120,6 +126,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
                         sRes.ResMsg = ResponseStatusCodeEnum.ERROR_CODE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                 }
@@ -134,6 +141,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
 
@@ -144,6 +152,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                     var model = new PtTaskRsponse
@@ -160,6 +169,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
                         sRes.ResMsg = ResponseStatusCodeEnum.ERROR_CODE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                 }
@@ -174,6 +184,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTNOTHAVEWPC.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
 
@@ -184,6 +195,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetHashCode();
                         sRes.ResMsg = item + ResponseStatusCodeEnum.CONTERASKNOTCOMPLETE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                     var model = new PtTaskRsponse
@@ -200,6 +212,7 @@ public partial class PTService : IPTService
                     {
                         sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
                         sRes.ResMsg = ResponseStatusCodeEnum.ERROR_CODE.GetDescription();
+                        _db.RollbackTran();
                         return sRes.ToCamelCaseString();
                     }
                 }
@@ -208,11 +221,14 @@ public partial class PTService : IPTService
             {
                 sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
                 sRes.ResMsg = "RFID：" + String.Join(',', request.RFIDBarCode) + "业务类型错误";
+                _db.RollbackTran();
                 return sRes.ToCamelCaseString();
             }
+            _db.CommitTran();
         }
         catch (Exception e)
         {
+            _db.RollbackTran();
             _logger.LogInformation("任务下发失败：" + e.Message);
             sRes.ResCode = ResponseStatusCodeEnum.ERROR_CODE.GetHashCode();
             sRes.ResMsg = ResponseStatusCodeEnum.ERROR_CODE.GetDescription();

@@ -155,7 +155,7 @@ namespace wms.service.Service
 
             if (!string.IsNullOrEmpty(reqEntity.Memo1))
             {
-                if (resp.ResData.Contains(reqEntity.Memo1))
+                if (resp.ResData.Split(',').Contains(reqEntity.Memo1))
                 {
                     resp.ResData = reqEntity.Memo1;
                 }

@@ -133,6 +133,8 @@ namespace wms.service.Service
                     {
                         on.ResStateCode = "E";
                         on.ResDesc = "出库中不允许改判";
+                        billInvnows.Remove(invnowmodel);
+                        billInvflows.Remove(addflow);
                     }
                 }
                 else
@@ -161,6 +163,8 @@ namespace wms.service.Service
             {
                 _db.RollbackTran();
                 this._logger.LogInformation("改判异常" + ex.ToString());
+                resDto.ResCode = ResponseStatusCodeEnum.WMS501INSERT.GetHashCode();
+                resDto.ResMsg = ResponseStatusCodeEnum.WMS501INSERT.GetDescription();
             }
 
 
@@ -191,6 +195,8 @@ namespace wms.service.Service
                 {
                     _db.RollbackTran();
                     this._logger.LogInformation(ex.ToString());
+                    resEntity.ResCode = ResponseStatusCodeEnum.WMS501INSERT.GetHashCode();
+                    resEntity.ResMsg = ResponseStatusCodeEnum.WMS501INSERT.GetDescription();
                 }
             }
             return resEntity;

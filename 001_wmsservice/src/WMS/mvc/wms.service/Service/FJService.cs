@@ -187,7 +187,7 @@ namespace wms.service.Service
                 }).OrderByDescending(x => x.ProportionGap).ThenByDescending(x => x.Quantity).ToList();
 
                 _logger.LogInformation("SpoolMaterialInfoTrans:" + JsonConvert.SerializeObject(specificGravity));
-                sort = int.Parse(wareList.First().Substring(0, 1));
+                sort = int.Parse(specificGravity.FirstOrDefault().WarehouseCode.Substring(0, 1));
                 _billSpoolTransrepository.UpdateModelColumns(p => new BillSpoolTrans() { WarehouseCode = specificGravity.FirstOrDefault().WarehouseCode, WarehouseSort = sort, Direct = specificGravity.FirstOrDefault().Direct, EditTime = DateTime.Now }, p => p.ConBarCode == billSpoolTrans.ConBarCode);
                 billSpoolTrans.WarehouseCode = specificGravity.FirstOrDefault().WarehouseCode;
                 billSpoolTrans.WarehouseSort = sort;

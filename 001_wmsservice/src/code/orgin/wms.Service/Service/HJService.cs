@@ -297,6 +297,8 @@ namespace wms.service.Service
                 copperLineReq.UpdatedTime = DateTime.Now.ToString();
                 copperLineReq.IsRework = "0";
                 resContent = HjMaterialStockIn(copperLineReq);
+                if (resContent.ResCode != ResponseStatusCodeEnum.success.GetHashCode())
+                    return resContent;
 
                 resContent = CopperLineToEmptyCon(reqDto);//空轮入空托盘库位
             }

@@ -60,7 +60,7 @@ namespace wms.service.Service
             var content = RedisHelper.Get("sys_config" + code);
             if (!string.IsNullOrEmpty(content))
             {
-                return content;
+                return content.Split('|')[0];
             }
             else
             {
@@ -247,7 +247,7 @@ namespace wms.service.Service
                     ExecStateCode = InvLockState.Commonly.ToString(),
                     InDocsNo = request.BillCode,
                     InDocsRowNo = request.BillCode,
-                    MatId = 1111,
+                    MatId = _materrepository.GetSingle(p => p.Code == item.MatCode)?.Id ?? 0,
                     MatCode = item.MatCode,
                     RFIDBarCode = item.RFID,
                     HWTypeCode = "",

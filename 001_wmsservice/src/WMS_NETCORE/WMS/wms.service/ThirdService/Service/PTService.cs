@@ -168,7 +168,8 @@ namespace wms.service.Service
                     BusType= PtTaskBusType.ProductionStockOut.GetDescription(),
                     DocNo = request.BillCode,
                 };
-                CreateStockOutTask(ptreqDto);
+                var taskRes = CreateStockOutTask(ptreqDto);
+                if (taskRes.ResData == null) throw new Exception(taskRes.ResMsg);
                 #endregion
                 _db.CommitTran();
             }
