@@ -136,9 +136,9 @@ namespace wms.service.Service
                 var locked = false;
                 try
                 {
-                    if (!(locked = RedisHelper.Set(lockKey, lockKey, 60, CSRedis.RedisExistence.Nx)))
+                    locked = RedisHelper.Set(lockKey, lockKey, 60, CSRedis.RedisExistence.Nx);
+                    if (!locked)
                         throw new Exception("调用冲突:" + lockKey);
-                    RedisHelper.Expire(lockKey, 60);
                     act();
                 }
                 catch (Exception exp)
