@@ -12,16 +12,16 @@ namespace WMS.Core.Request
     public class BaseRequest
     {
         [Prevent]
-        public virtual string ServerAddress { get { return _basePath; } }
+        public virtual string ServerAddress { get { return _serverAddress; } }
 
         [Prevent]
-        public virtual string OasAddress { get { return _basePath1; } }
+        public virtual string OasAddress { get { return _oasAddress; } }
 
         [Prevent]
-        public virtual string AgbsAddress { get { return _basePath2; } }
+        public virtual string AgbsAddress { get { return _agbsAddress; } }
 
         [Prevent]
-        public virtual string AgbsApiAddress { get { return _basePath3; } }
+        public virtual string AgbsApiAddress { get { return _agbsApiAddress; } }
 
         [Prevent]
         public virtual string route { get; set; }
@@ -31,13 +31,13 @@ namespace WMS.Core.Request
 
 
 
-        private readonly string _basePath = CacheInfo.serverUrl;
+        private readonly string _serverAddress = CacheInfo.serverUrl;
 
-        private readonly string _basePath1 = CacheInfo.oasAddress;
+        private readonly string _oasAddress = CacheInfo.oasAddress;
 
-        private readonly string _basePath2 = CacheInfo.agbsAddress;
+        private readonly string _agbsAddress = CacheInfo.agbsAddress;
 
-        private readonly string _basePath3 = CacheInfo.AgbsApiAddress;
+        private readonly string _agbsApiAddress = CacheInfo.AgbsApiAddress;
         /// <summary>
         /// 获取请求对象的所有属性和值, 不以?分割, 适用于post方式
         /// </summary>
@@ -46,11 +46,10 @@ namespace WMS.Core.Request
         {
             var paraList = new StringBuilder();
             var parastr = new StringBuilder();
-            var t = this.GetType();
-            var array = t.GetProperties();
-            if (array != null && array.Length > 0)
+            var properties = GetType().GetProperties();
+            if (properties != null && properties.Length > 0)
             {
-                foreach (PropertyInfo p in array)
+                foreach (PropertyInfo p in properties)
                 {
                     if (p.GetCustomAttribute<PreventAttribute>() == null)
                     {
@@ -59,14 +58,10 @@ namespace WMS.Core.Request
                         //实体对象
                         if (null != value && (value.GetType().Namespace == "WMS.Core.Query"))
                         {
-                            var entityPara = new StringBuilder();
-
-                            var t1 = value.GetType();
-                            var v = t1;
-                            var get = v.GetProperties();
-                            if (get != null && get.Length > 0)
+                            var queryProperties = value.GetType().GetProperties();
+                            if (queryProperties != null && queryProperties.Length > 0)
                             {
-                                foreach (PropertyInfo pro in get)
+                                foreach (PropertyInfo pro in queryProperties)
                                 {
                                     if (pro.GetCustomAttribute<PreventAttribute>() == null)
                                     {
@@ -79,7 +74,6 @@ namespace WMS.Core.Request
                                     }
                                 }
                             }
-                            paraList.Append(entityPara.ToString());
                             continue;
                         }
                         if (null != value)
@@ -107,11 +101,11 @@ namespace WMS.Core.Request
                     }
                 }
             }
-            string gget = paraList.ToString().Trim('&');
+            string query = paraList.ToString().Trim('&');
 
-            if (!string.IsNullOrWhiteSpace(gget))
+            if (!string.IsNullOrWhiteSpace(query))
             {
-                this.getParameter = gget;
+                this.getParameter = query;
             }
 
             return parastr.ToString().Trim('&');
