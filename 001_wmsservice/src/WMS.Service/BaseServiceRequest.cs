@@ -66,11 +66,11 @@ namespace WMS.Service
                 var baseResponse = new BaseResponse<T>();
                 baseResponse.success = false;
                 var helper = new pingHelper(true);
-                var relust = helper.pingTime(CacheInfo.pingAddress);
+                var pingTime = helper.pingTime(CacheInfo.pingAddress);
 
-                if (relust == 99999)
+                if (pingTime == 99999)
                 {
-                    baseResponse.message = "No Network,Please Check The Network"; ;
+                    baseResponse.message = "No Network,Please Check The Network";
                 }
                 else
                 {

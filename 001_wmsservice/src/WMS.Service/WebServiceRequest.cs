@@ -8,7 +8,6 @@ namespace WMS.Service
     public class WebServiceRequest {
 
         private readonly string _baseUrl;
-        private string _auth;
         private readonly Req _req;
         private readonly JsonSerializerSettings _jss;
 
@@ -27,7 +26,7 @@ namespace WMS.Service
             _req.Data = data;
             string body = JsonConvert.SerializeObject(_req, _jss);
             string content;
-            using (var client = new HttpClient(timeout))
+            using (var client = new TimeoutWebClient(timeout))
             {
                 content = client.UploadString(uri, body);
             }
@@ -69,11 +68,11 @@ namespace WMS.Service
             public TR Data { get; set; }
         }
 
-        private class HttpClient : WebClient
+        private class TimeoutWebClient : WebClient
         {
             private readonly int _timeout;
 
-            public HttpClient(int timeout)
+            public TimeoutWebClient(int timeout)
             {
                 this.Encoding = Encoding.UTF8;
                 this.Headers[HttpRequestHeader.ContentType] = "application/json";

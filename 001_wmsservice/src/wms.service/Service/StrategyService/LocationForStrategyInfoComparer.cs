@@ -41,8 +41,8 @@ namespace wms.service.Service.StrategyService
                 case "MixCount":
                     var MixCountX = x.StockList.Select(q => q.MaterialId).Distinct().Count();
                     var MixCountY = y.StockList.Select(q => q.MaterialId).Distinct().Count();
-                    var MixCompId = MixCountX.CompareTo(MixCountY) * (-1);
-                    if (MixCompId == 0)
+                    var mixCompare = MixCountX.CompareTo(MixCountY) * (-1);
+                    if (mixCompare == 0)
                     {
                         x.StockList.Sort(new LocationForStrategyInfoStockComparer("ProductionTime"));
                         y.StockList.Sort(new LocationForStrategyInfoStockComparer("ProductionTime"));
@@ -52,7 +52,7 @@ namespace wms.service.Service.StrategyService
                     }
                     else
                     {
-                        return MixCompId;
+                        return mixCompare;
                     }
                 default: //Id
                     return x.Id.CompareTo(y.Id);
