@@ -115,7 +115,7 @@ namespace WMS.Service
                     if (url.IndexOf("GenerateInvoicePDF") > 0)
                     {
                         int index = resp.IndexOf("{");
-                        resp = resp.Substring(index);
+                        resp = index >= 0 ? resp.Substring(index) : resp;
                     }
                     if (resp.IndexOf("{") >= 0)
                     {

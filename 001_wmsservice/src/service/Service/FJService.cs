@@ -88,8 +88,8 @@ namespace wms.service.Service
                     bool del= _billdocrepository.Insert(docinfo);
                     if (!del)
                     {
-                        res.ResCode = ResponseStatusCodeEnum.NoExistsBomParameterConfiguration.GetHashCode();
-                        res.ResMsg =EnumExt.GetDescription(ResponseStatusCodeEnum.NoExistsBomParameterConfiguration);
+                        res.ResCode = ResponseStatusCodeEnum.InsertDBFalis.GetHashCode();
+                        res.ResMsg =EnumExt.GetDescription(ResponseStatusCodeEnum.InsertDBFalis);
                         return res;
                     }
                 }
@@ -124,8 +124,8 @@ namespace wms.service.Service
                     bool del = _billdocrepository.Insert(docinfo);
                     if (!del)
                     {
-                        res.ResCode = ResponseStatusCodeEnum.NoExistsBomParameterConfiguration.GetHashCode();
-                        res.ResMsg = EnumExt.GetDescription(ResponseStatusCodeEnum.NoExistsBomParameterConfiguration);
+                        res.ResCode = ResponseStatusCodeEnum.InsertDBFalis.GetHashCode();
+                        res.ResMsg = EnumExt.GetDescription(ResponseStatusCodeEnum.InsertDBFalis);
                         return res;
                     }
                 }
@@ -162,7 +162,7 @@ namespace wms.service.Service
                 res.ResMsg = reqDto.BillCode + "工单不存在";
                 return res;
             }
-            if (docinfo.Any(p=>string.IsNullOrEmpty(p.BomCode)))
+            if (docinfo.Any(p=>string.IsNullOrEmpty(p.SetGrpCode)))
             {
                 res.ResCode = 0;
                 res.ResMsg = reqDto.BillCode+ "帘线工序工单没有配置垛型信息,请先配置垛型";

@@ -75,7 +75,7 @@ namespace wms.service.Service
         /// <returns></returns>
         public ISugarQueryable<BaseWarecell, BaseWarecell, BillInvnow> RingGetFullCell(long wareHouseId, int depth, long size)
         {
-            return GetEmptyCell(wareHouseId, depth, FjLocationType.XTSK, size);        // 环式垛型为协同
+            return GetFullCell(wareHouseId, depth, FjLocationType.XTSK, size);        // 环式垛型为协同
         }
 
         /// <summary>

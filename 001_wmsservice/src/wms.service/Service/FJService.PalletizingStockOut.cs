@@ -120,6 +120,8 @@ namespace wms.service.Service
                                 cells = cells.Where(x => x.Id != cell.Id).ToList();
                             }
                             _db.CommitTran();
+                            res.ResCode = ResponseStatusCodeEnum.OK.GetHashCode();
+                            res.ResMsg = ResponseStatusCodeEnum.OK.GetDescription();
                             break;
                         }
                         catch (Exception ex)
@@ -128,7 +130,7 @@ namespace wms.service.Service
                             cells = allCells;
                             res.ResCode = ResponseStatusCodeEnum.ContainerNotFound.GetHashCode();
                             _logger.LogInformation(ex.ToString());
-                            res.ResMsg = ex.StackTrace;
+                            res.ResMsg = ex.Message;
                             continue;
                         }
                     }
@@ -213,9 +215,10 @@ namespace wms.service.Service
                             _db.CommitTran();
                             outCells.AddRange(docCells);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
                             _db.RollbackTran();
+                            _logger.LogInformation(ex.ToString());
                             continue;
                         }
                     }

@@ -261,6 +261,7 @@ namespace wms.service.Service
             }
             try
             {
+                _db.BeginTran();
                 foreach (var item in request.Location)
                 {
                     //获取货位信息
@@ -269,18 +270,21 @@ namespace wms.service.Service
                     {
                         res.ResCode = ResponseStatusCodeEnum.FjCodeIsNo.GetHashCode();
                         res.ResMsg = item +ResponseStatusCodeEnum.FjCodeIsNo.GetDescription();
+                        _db.RollbackTran();
                         return res.ToCamelCaseString();
                     }
                     if (location.StateNum != FjLocationState.Hasmaterial)
                     {
                         res.ResCode = ResponseStatusCodeEnum.CheckHaveCode.GetHashCode();
                         res.ResMsg =  item + ResponseStatusCodeEnum.CheckHaveCode.GetDescription() + "货位状态不满足出库条件";
+                        _db.RollbackTran();
                         return res.ToCamelCaseString();
                     }
                     if (location.IsStop == 1)
                     {
                         res.ResCode = ResponseStatusCodeEnum.CheckHaveCode.GetHashCode();
                         res.ResMsg = ResponseStatusCodeEnum.CheckHaveCode.GetDescription() + item + "被禁用";
+                        _db.RollbackTran();
                         return res.ToCamelCaseString();
                     }
                     var stock = _billInvnowrepository.GetFirst(p => p.ContGrpBarCode == location.ContGrpBarCode && p.InvStateCode == InvState.Stocking.ToString());
@@ -288,12 +292,14 @@ namespace wms.service.Service
                     {
                         res.ResCode = ResponseStatusCodeEnum.FjCodeIsNo.GetHashCode();
                         res.ResMsg = ResponseStatusCodeEnum.FjCodeIsNo.GetDescription();
+                        _db.RollbackTran();
                         return res.ToCamelCaseString();
                     }
                     if (stock.InvStateCode != InvState.Stocking.ToString())
                     {
                         res.ResCode = ResponseStatusCodeEnum.CheckHaveCode.GetHashCode();
                         res.ResMsg = item + "组盘状态不是已入库";
+                        _db.RollbackTran();
                         return res.ToCamelCaseString();
                     }
 
@@ -318,8 +324,6 @@ namespace wms.service.Service
                     wcsTask.MaterialCode = stock.MatCode;
                     wcsTask.OutType = OutTypeEnum.Manual;
                     wcsTask.BusType = FJTaskBusType.manual.GetDescription();
-
-                    _db.BeginTran();
 
                     //更新货位货物状态为已出库
                     _basewarecellrepository.UpdateSetColumnsTrue(p => new BaseWarecell() { StateNum = FjLocationState.Outlibrary, EditTime = DateTime.Now }, p => p.Code == item);
@@ -346,9 +350,8 @@ namespace wms.service.Service
                         Desc = task.OutType.ToString()
                     };
                                 _taskdetailrepository.InsertableSplitTable(detail);
-
-                    _db.CommitTran();
                 }
+                _db.CommitTran();
             }
             catch (Exception e)
             {

@@ -356,7 +356,7 @@ namespace wms.service.Service
         }
         public decimal getMatProport(string matcode, long warehouseId)
         {
-            int cc = _billInvnowrepository.AsQueryable().Count(v => v.WarehouseId == warehouseId && v.MatCode == matcode && (v.ExecStateCode == wms.dto.FJInvState.预约入库.ToString() || v.ExecStateCode == wms.dto.FJInvState.在库.ToString()));
+            int cc = _billInvnowrepository.AsQueryable().Count(v => v.WarehouseId == warehouseId && v.MatCode == matcode && (v.InvStateCode == wms.dto.FJInvState.预约入库.ToString() || v.InvStateCode == wms.dto.FJInvState.在库.ToString()));
             return 0;
         }
     }

@@ -256,6 +256,12 @@ namespace wms.service.Service
                 }
                 string mat = string.Empty;
                 string[] array = item.Split('W');
+                if (array.Length < 2)
+                {
+                    res.ResCode = ResponseStatusCodeEnum.物料不存在.GetHashCode();
+                    res.ResMsg = item + ResponseStatusCodeEnum.物料不存在.GetDescription();
+                    return res.ToCamelCaseString();
+                }
                 if (array[1].StartsWith("8"))
                 {
                     mat = "01HJW800Empty";

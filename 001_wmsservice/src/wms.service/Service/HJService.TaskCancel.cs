@@ -96,7 +96,7 @@ namespace wms.service.Service
                         if (location == null)
                         {
                             sRes.ResCode = ResponseStatusCodeEnum.ProcedureException.GetHashCode();
-                            sRes.ResMsg = stock + ResponseStatusCodeEnum.ProcedureException.GetDescription() + "堆垛机已放货完成，不支持取消";
+                            sRes.ResMsg = stock.ContGrpBarCode + ResponseStatusCodeEnum.ProcedureException.GetDescription() + "堆垛机已放货完成，不支持取消";
                             return sRes;
                         }
                         if (stock.InvStateCode == InvState.已出库.ToString())
@@ -162,7 +162,7 @@ namespace wms.service.Service
                 }
                 else if (task.Type == TaskType.盘点)
                 {
-                    return sRes;
+                    continue;
                 }
             }
             return sRes;
@@ -271,6 +271,12 @@ namespace wms.service.Service
         {
             SRes sRes = new SRes();
             var stock = _billInvnowrepository.AsQueryable().Where(p => p.ContGrpBarCode == request.Code).OrderBy(p=>p.AddTime,OrderByType.Desc).ToList();
+            if (!stock.Any())
+            {
+                sRes.ResCode = ResponseStatusCodeEnum.CodeIsNotExistsErrot.GetHashCode();
+                sRes.ResMsg = request.Code + ResponseStatusCodeEnum.CodeIsNotExistsErrot.GetDescription();
+                return sRes;
+            }
             if(stock.Count()>1){
                 var stock1=stock.First();
                 _billInvnowrepository.Delete(p=>p.Id==stock1.Id);

@@ -299,6 +299,7 @@ public partial class PTService : IPTService
         catch (Exception e)
         {
             _db.RollbackTran();
+            _logger.LogInformation("任务下发失败：" + e.Message);
             return false;
         }
 

@@ -242,6 +242,11 @@ namespace wms.service.Service
                     _sysJobApirepository.UpdateEntity(_mapper.Map<SysJobApiRelation>(item));
                 }
             }
+            else
+            {
+                SRes.ResCode = ResponseStatusCodeEnum.Err5Insert.GetHashCode();
+                SRes.ResMsg = "更新任务" + ResponseStatusCodeEnum.Err5Insert.GetDescription();
+            }
            return SRes.ToCamelCaseString();
         }
 
@@ -312,7 +317,7 @@ namespace wms.service.Service
                         curpoint = reqEntity.CurPosition;
                         isupdate = true;
                     }
-                    if (!string.IsNullOrEmpty(reqEntity.NextPosition) && wcstask.LastInteractionPoint != reqEntity.NextPosition)
+                    if (!string.IsNullOrEmpty(reqEntity.NextPosition) && wcstask.AddrNext != reqEntity.NextPosition)
                     {
                         nextpoint = reqEntity.NextPosition;
                         isupdate = true;
@@ -325,13 +330,13 @@ namespace wms.service.Service
                             LastInteractionPoint = curpoint,
                             AddrNext = nextpoint
                         }, p => p.ID == wcstask.ID);
-                        res = this._wcstaskoldrepository.UpdateModelColumns(p => new WCS_TaskOld()
+                        res = res && this._wcstaskoldrepository.UpdateModelColumns(p => new WCS_TaskOld()
                         {
                             Status = (TaskStatus)taskstatus,
                             LastInteractionPoint = curpoint,
                             AddrNext = nextpoint
                         }, p => p.ID == wcstask.ID);
-                        this._hjBillTaskDetail.InsertAsync(new hjBillTaskDetail()
+                        this._hjBillTaskDetail.Insert(new hjBillTaskDetail()
                         { CurPoint = reqEntity.CurPosition, NextPoint = reqEntity.NextPosition, TaskCode = wcstask.ID, ExecTime = DateTime.Now, Desc = "" });
                     }
                 }

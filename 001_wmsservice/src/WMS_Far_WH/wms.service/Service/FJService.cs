@@ -332,7 +332,7 @@ namespace wms.service.Service
 
 
                 #region                
-                WCS_TaskOld task = _wcstaskoldrepository.AsQueryable().Where(p => p.Id == reqEntity.TaskNum).SplitTable(x => x.Take(2)).First();
+                WCS_TaskOld task = _wcstaskoldrepository.AsQueryable().Where(p => p.Id == reqEntity.TaskNum).SplitTable(x => x.Take(3)).First();
 
                 #region 事务处理
                 try

@@ -302,6 +302,7 @@ public partial class HJService : IHJService
         catch (Exception e)
         {
             _db.RollbackTran();
+            _logger.LogInformation("任务下发失败：" + e.Message);
             return false;
         }
 

@@ -50,8 +50,8 @@ namespace wms.service.Service
             var jsonRequest = JsonConvert.SerializeObject(reqDto);
             if (jsonRequest.Length>4000)
             {
-                    jsonRequest = "内容过长,已截取，具体内容请查看文本日志";
                     _logger.LogInformation(reqDto.BillCode+"单据:json传参" + jsonRequest);
+                    jsonRequest = "内容过长,已截取，具体内容请查看文本日志";
             }
             if (docModel == null)
             {

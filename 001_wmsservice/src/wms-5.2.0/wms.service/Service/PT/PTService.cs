@@ -117,7 +117,13 @@ namespace wms.service.Service
         {
             var response = new SRes();
             var configlist = _sysconfigrepository.GetList(p => p.SType == "Pt_6_Production");
-            var config = configlist.Where(p => p.Code == request.Endquip).First();
+            var config = configlist.Where(p => p.Code == request.Endquip).FirstOrDefault();
+            if (config == null)
+            {
+                response.ResCode = (int)ResponseStatusCodeEnum.RequestParamsError;
+                response.ResMsg = request.Endquip + "设备没有配置";
+                return response;
+            }
             if (!string.IsNullOrEmpty(config.Default1))
             {
                 _sysconfigrepository.UpdateSetColumnsTrue(p => new ptSysConfig()
