@@ -227,6 +227,6 @@ namespace WMS.Core.Entity
         /// <summary>
         ///  pdf发送邮箱 
         /// </summary>
-        public int Bs_PdfEmail { get; set; }
+        public string Bs_PdfEmail { get; set; }
     }
 }
